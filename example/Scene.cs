@@ -323,7 +323,8 @@ public class Scene
     if (Shown(At("Help/HelpPanel")))
     {
       Sprite thePage = At("Help/HelpPanel/Content").GetComponent<Image>().sprite;
-      theLines.Add("help panel: " + (thePage ? "page " + (1 + ((int)thePage.rect.x - 16) / 512 + 2 * ((578 - (int)thePage.rect.y) / 512)) : "blank"));
+      theLines.Add("help panel: " + (thePage ? "page " + (1 + ((int)thePage.rect.x - 16) / 512 + 2 * ((578 - (int)thePage.rect.y) / 512)) : "blank")
+        + ", tabs" + string.Concat(Enumerable.Range(1, 4).Select(i => At("Help/HelpPanel/PageButton" + i).GetComponent<Button>().interactable ? " on" : " off")));
     }
     if (Shown(At("Dialogs/SettingPanel/AudioWindow")))
     {
@@ -339,6 +340,7 @@ public class Scene
     }
     Rect theRect = Camera.main.rect;
     theLines.Add($"screen: {Screen.width}x{Screen.height}{(Screen.fullScreen ? " full screen" : "")}, camera {theRect.x:0.000} {theRect.y:0.000} {theRect.width:0.000} {theRect.height:0.000}");
+    if (Host.quit) theLines.Add("quit");
     return string.Join("\n", theLines) + "\n";
   }
 }
