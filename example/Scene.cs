@@ -338,8 +338,7 @@ public class Scene
         + (theToggle.isOn ? " on" : " off") + (theToggle.interactable ? "" : " locked")))
         + ", fit " + (theWindow.Find("FitButton").GetComponent<Button>().interactable ? "on" : "off"));
     }
-    Rect theRect = Camera.main.rect;
-    theLines.Add($"screen: {Screen.width}x{Screen.height}{(Screen.fullScreen ? " full screen" : "")}, camera {theRect.x:0.000} {theRect.y:0.000} {theRect.width:0.000} {theRect.height:0.000}");
+    theLines.Add($"screen: {Screen.width}x{Screen.height}{(Screen.fullScreen ? " full screen" : "")}, camera {Camera.main.rect}");
     if (Host.quit) theLines.Add("quit");
     return string.Join("\n", theLines) + "\n";
   }

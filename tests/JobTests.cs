@@ -111,18 +111,18 @@ public class JobTests
     string theRound = theGame.StartRound();
     string theScreen = theGame.Do("click WinSizeButton");
     Assert.Equal("960×540 off, 1280×720 on locked, 1600×900 off, Full Screen off, fit off", Line(theScreen, "window size window"));
-    Assert.Equal("960x540, camera 0.000 0.000 1.000 1.000", Line(theGame.Do("click Size1"), "screen"));
+    Assert.Equal("960x540, camera (x:0.00, y:0.00, width:1.00, height:1.00)", Line(theGame.Do("click Size1"), "screen"));
     Assert.StartsWith("960×540 on locked, 1280×720 off", Line(theGame.Do("wait 1"), "window size window"));
     theGame.Do("click FullScreen");
-    Assert.Equal("1920x1080 full screen, camera 0.000 0.000 1.000 1.000", Line(theGame.Do("wait 1"), "screen"));
+    Assert.Equal("1920x1080 full screen, camera (x:0.00, y:0.00, width:1.00, height:1.00)", Line(theGame.Do("wait 1"), "screen"));
     theGame.Do("resize 1000 720");
     theScreen = theGame.Do("wait 1");
     Assert.Equal("960×540 off, 1280×720 off, 1600×900 off, Full Screen off, 1000×720* off locked, fit on", Line(theScreen, "window size window"));
-    Assert.Equal("1000x720, camera 0.000 0.109 1.000 0.781", Line(theScreen, "screen"));
+    Assert.Equal("1000x720, camera (x:0.00, y:0.11, width:1.00, height:0.78)", Line(theScreen, "screen"));
     theGame.Do("click Bowl_" + RightBowl(theRound));
     Assert.Equal("hit", Line(theGame.Do("wait 0.2"), "sounds"));
     theGame.Do("click FitButton");
-    Assert.Equal("992x558, camera 0.000 0.000 1.000 1.000", Line(theGame.Do("wait 1"), "screen"));
+    Assert.Equal("992x558, camera (x:0.00, y:0.00, width:1.00, height:1.00)", Line(theGame.Do("wait 1"), "screen"));
     theGame.Do("click ResetButton");
     Assert.StartsWith("960×540 off, 1280×720 on locked", Line(theGame.Do("wait 1"), "window size window"));
   }
@@ -152,5 +152,40 @@ public class JobTests
     Assert.Equal(AllOff, Line(theGame.Do("wait 0.1"), "buttons"));
     Assert.EndsWith("quit\n", theGame.Do("wait 1"));
     Assert.True(theGame.HasQuit);
+  }
+
+  // The branches the jobs rest on, through the same scene.
+  [Fact]
+  public void MissesPastFifteenEndTheRoundWithTheTimeOutMark()
+  {
+    using var theGame = new Game(NewHome());
+    string theScreen = theGame.StartRound();
+    for (int i = 0; i < 6; i++)
+    {
+      theGame.Do("click Bowl_" + (RightBowl(theScreen) + 1) % 4);
+      theScreen = theGame.Do("wait 1.8");
+    }
+    Assert.Equal("shown", Line(theScreen, "time-out"));
+    Assert.Equal("-", Line(theScreen, "timer"));
+    Assert.EndsWith("fail, time-out", Line(theScreen, "sounds"));
+    Assert.StartsWith("Start on", Line(theScreen, "buttons"));
+  }
+
+  [Fact]
+  public void ARecordFileOfTheWrongLengthIsIgnored()
+  {
+    string theHome = NewHome(), theFolder = Path.Combine(theHome, "Documents", "fenrilix", "Beans");
+    Directory.CreateDirectory(theFolder);
+    File.WriteAllBytes(Path.Combine(theFolder, "HighScore"), new byte[13] { 127, 127, 127, 127, 127, 127, 127, 127, 127, 127, 127, 127, 127 });
+    using var theGame = new Game(theHome);
+    theGame.Do("wait 1.1");
+    Assert.Contains("  1 -\n", theGame.Do("click RecordButton"));
+  }
+
+  [Fact]
+  public void AWindowStartedBelowHalfTheStandardSizeIsReset()
+  {
+    using var theGame = new Game(NewHome(), "-screen-width 600 -screen-height 400");
+    Assert.StartsWith("1280x720,", Line(theGame.Do("wait 0.1"), "screen"));
   }
 }

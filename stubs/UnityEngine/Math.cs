@@ -51,6 +51,7 @@ namespace UnityEngine
     public static bool operator !=(Rect theLeft, Rect theRight) => !theLeft.Equals(theRight);
     public override bool Equals(object theOther) => theOther is Rect theValue && (x, y, width, height) == (theValue.x, theValue.y, theValue.width, theValue.height);
     public override int GetHashCode() => HashCode.Combine(x, y, width, height);
+    public override string ToString() => FormattableString.Invariant($"(x:{x:0.00}, y:{y:0.00}, width:{width:0.00}, height:{height:0.00})");
   }
 
   public struct Color
