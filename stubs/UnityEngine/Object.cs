@@ -59,6 +59,7 @@ namespace UnityEngine
     static GameObject Copy(GameObject theOriginal, Transform theParent, Dictionary<Object, Object> theMap)
     {
       var theCopy = new GameObject(theOriginal.name) { tag = theOriginal.tag };
+      // The root stays inactive until its fields are copied, so that nothing wakes before.
       theCopy.itsActive = theMap.Count > 0 && theOriginal.activeSelf;
       theCopy.transform.SetParent(theParent, false);
       theMap[theOriginal.transform] = theCopy.transform;
