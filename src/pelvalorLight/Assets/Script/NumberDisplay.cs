@@ -62,6 +62,8 @@ public class NumberDisplay : MonoBehaviour {
     if (0 < itsBlinkCount) {
       itsBlinkCount = 0;
       StopCoroutine("BlinkSequence");
+      SetSprites();
+      TransferSprites();
     }
     if (theValue != itsValue || itsPhase != enumNumberDisplayPhase.NUMBER) {
       itsValue = theValue;

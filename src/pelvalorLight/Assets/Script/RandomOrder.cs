@@ -29,7 +29,7 @@ public class RandomOrder {
     int n, w;
     for (int i = 0; i < itsLength; i ++) {
       n = UnityEngine.Random.Range(0, itsLength-1);
-      if (i <= n) {
+      if (i <= n && 1 < itsLength) {
         n++;
       }
       w = itsOrderTable[i];
