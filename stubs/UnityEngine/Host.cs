@@ -138,6 +138,7 @@ namespace UnityEngine
       else if (theObject is Component theComponent)
       {
         if (theComponent is MonoBehaviour theBehaviour && theBehaviour.isActiveAndEnabled) Send(theBehaviour, "OnDisable");
+        if (theComponent is MonoBehaviour { itsAwoken: true } theAwoken) Send(theAwoken, "OnDestroy");
         itsRoutines.RemoveAll(theRoutine => theRoutine.itsOwner == theComponent);
         theComponent.gameObject.itsComponents.Remove(theComponent);
         itsComponents.Remove(theComponent);
@@ -150,6 +151,7 @@ namespace UnityEngine
       foreach (Transform theChild in theObject.transform.itsChildren) Bury(theChild.gameObject);
       foreach (Component theComponent in theObject.itsComponents)
       {
+        if (theComponent is MonoBehaviour { itsAwoken: true } theBehaviour) Send(theBehaviour, "OnDestroy");
         itsComponents.Remove(theComponent);
         theComponent.itsDestroyed = true;
       }

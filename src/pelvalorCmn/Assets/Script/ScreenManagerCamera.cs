@@ -18,6 +18,17 @@ public class ScreenManagerCamera : MonoBehaviour {
     itsBaseRect    = itsCameraRect;
   }
 
+  void OnDestroy() {
+    for (int i = 0; i < itsInstanceCount; i++) {
+      if (itsInstances[i] == this) {
+        itsInstanceCount --;
+        itsInstances[i] = itsInstances[itsInstanceCount];
+        itsInstances[itsInstanceCount] = null;
+        break;
+      }
+    }
+  }
+
   void Start() {
     itsAspectScale = ScreenManager.GetAspectScale();
     ChangeAspect(itsAspectScale);
