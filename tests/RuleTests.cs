@@ -134,6 +134,10 @@ public sealed class RuleTests : IDisposable
     Assert.Equal("    ", Shown(theDisplay));
     Play(0.2f);
     Assert.Equal("  75", Shown(theDisplay));
+    theDisplay.Blink(1);
+    Play(0.35f);
+    theDisplay.SetValue(75);
+    Assert.Equal("  75", Shown(theDisplay));
   }
 
   [Fact]
@@ -143,6 +147,9 @@ public sealed class RuleTests : IDisposable
     theOrder.ShuffleOrder();
     Assert.Equal(Enumerable.Range(0, 19), Enumerable.Range(0, 19).Select(i => theOrder[i]).OrderBy(theIndex => theIndex));
     Assert.All(Enumerable.Range(0, 19), i => Assert.Equal(i, theOrder.Invert(theOrder[i])));
+    var theSingle = new RandomOrder(1);
+    theSingle.ShuffleOrder();
+    Assert.Equal(0, theSingle[0]);
   }
 
   [Fact]
@@ -187,6 +194,13 @@ public sealed class RuleTests : IDisposable
     Assert.Equal("(x:0.50, y:0.10, width:0.50, height:0.80)", theCamera.rect.ToString());
     ScreenManagerCamera.ChangeAllAspect(1f);
     Assert.Equal("(x:0.50, y:0.00, width:0.50, height:1.00)", theCamera.rect.ToString());
+    for (int i = 0; i < 10; i++)
+    {
+      UnityEngine.Object.Destroy(Make("Camera" + i).AddComponent<Camera>().gameObject.AddComponent<ScreenManagerCamera>().gameObject);
+      Host.Frame();
+    }
+    ScreenManagerCamera.ChangeAllAspect(1.25f);
+    Assert.Equal("(x:0.50, y:0.00, width:0.40, height:1.00)", theCamera.rect.ToString());
   }
 
   [Fact]
