@@ -196,7 +196,10 @@ public sealed class RuleTests : IDisposable
     Assert.Equal("(x:0.50, y:0.00, width:0.50, height:1.00)", theCamera.rect.ToString());
     for (int i = 0; i < 10; i++)
     {
-      UnityEngine.Object.Destroy(Make("Camera" + i).AddComponent<Camera>().gameObject.AddComponent<ScreenManagerCamera>().gameObject);
+      GameObject theOther = Make("Camera" + i);
+      theOther.AddComponent<Camera>();
+      theOther.AddComponent<ScreenManagerCamera>();
+      UnityEngine.Object.Destroy(theOther);
       Host.Frame();
     }
     ScreenManagerCamera.ChangeAllAspect(1.25f);
