@@ -53,9 +53,9 @@ public class ScoreManager : MonoBehaviour
 	{
 		if (itsScoreTable.TestScore(itsScoreOffset - theScore))
 		{
-			(int theUpScoreIndex, bool theModifyFlag) = itsScoreTable.GetUpdate();
+			(int theUpScoreIndex, bool theDuplicateFlag) = itsScoreTable.GetUpdate();
 
-			if (!theModifyFlag)
+			if (!theDuplicateFlag)
 			{
 				for (int loop=theUpScoreIndex; loop < 8; loop++)
 				{
