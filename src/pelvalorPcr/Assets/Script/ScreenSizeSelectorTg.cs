@@ -92,24 +92,24 @@ public class ScreenSizeSelectorTg : MonoBehaviour
   {
     Vector2Int size = ScreenManager.GetCurrentSize();
     isFullScreen = ScreenManager.RefFullScreen();
-    int wwe;
+    int entry;
     if (isFullScreen)
     {
-      wwe = itsEntryCount - 2;
+      entry = itsEntryCount - 2;
     }
     else
     {
-      wwe = itsEntryCount - 1;
+      entry = itsEntryCount - 1;
       for (int i = 0; i < itsEntryCount - 2; i++)
       {
         if (itsWindowSizeTable[i] == size)
         {
-          wwe = i;
+          entry = i;
           break;
         }
       }
     }
-    itsCurrentEntry = wwe;
+    itsCurrentEntry = entry;
     for (int i = 0; i < itsEntryCount - 1; i++)
     {
       itsToggleStatus[i] = (i == itsCurrentEntry);
