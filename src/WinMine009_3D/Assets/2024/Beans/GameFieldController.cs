@@ -10,7 +10,7 @@ public class GameFieldController : MonoBehaviour
 	public  GameObject         itsBowlPrefab;
 	public  GameObject         itsBeanPrefab;
 
-	private static readonly (int, int, int)[] itsPlaceTable =
+	private static readonly (int, int, int)[] itsCountTable =
 		new (int, int, int)[] {
 		    (1, 2, 7),
 			(1, 3, 6),
@@ -21,7 +21,7 @@ public class GameFieldController : MonoBehaviour
 			(5, 6, 9),
 			(5, 7, 8),
 	};
-	private static readonly int itsPlaceTableSize = itsPlaceTable.Length;
+	private static readonly int itsCountTableSize = itsCountTable.Length;
 
 	private GameTimer itsTimer;
 
@@ -82,18 +82,18 @@ public class GameFieldController : MonoBehaviour
 
 		while ((0 < theTryCount) && (theTryCount <= 15))
 		{
-			(int thePlace1, int thePlace2, int thePlace3) = itsPlaceTable[UnityEngine.Random.Range(0, itsPlaceTableSize)];
-			int thePlace4 = UnityEngine.Random.Range(1, 7);
+			(int theCount1, int theCount2, int theCount3) = itsCountTable[UnityEngine.Random.Range(0, itsCountTableSize)];
+			int theCount4 = UnityEngine.Random.Range(1, 7);
 
-			if (thePlace1 <= thePlace4) thePlace4 += 1;
-			if (thePlace2 <= thePlace4) thePlace4 += 1;
-			if (thePlace3 <= thePlace4) thePlace4 += 1;
+			if (theCount1 <= theCount4) theCount4 += 1;
+			if (theCount2 <= theCount4) theCount4 += 1;
+			if (theCount3 <= theCount4) theCount4 += 1;
 
 			itsBowlOrder.ShuffleOrder();
-			theBeanCount[itsBowlOrder[0]] = thePlace1;
-			theBeanCount[itsBowlOrder[1]] = thePlace2;
-			theBeanCount[itsBowlOrder[2]] = thePlace3;
-			theBeanCount[itsBowlOrder[3]] = thePlace4;
+			theBeanCount[itsBowlOrder[0]] = theCount1;
+			theBeanCount[itsBowlOrder[1]] = theCount2;
+			theBeanCount[itsBowlOrder[2]] = theCount3;
+			theBeanCount[itsBowlOrder[3]] = theCount4;
 
 			itsBowl[0].ShowBeans(theBeanCount[0]);
 			itsBowl[1].ShowBeans(theBeanCount[1]);
