@@ -27,7 +27,7 @@ public class GameSpriteProvider : MonoBehaviour
 	private	void Awake()
 	{
 		Vector2 thePivot = new Vector2(0.5f, 0.5f);
-		float   theUnit  = 0x140;
+		float   theUnit  = 320.0f;
 		float   theUnit2 = 200.0f;
 
 		SpriteMeshType theMeshType = SpriteMeshType.FullRect;
@@ -38,8 +38,8 @@ public class GameSpriteProvider : MonoBehaviour
 
 		for (int loop1=0; loop1 < 4; loop1++)
 		{
-			int thePosY = 0xC2 - loop1 * 64;
-			theRegion = new Rect( 97 + 513, thePosY, 92, 60);
+			int thePosY = 194 - loop1 * 64;
+			theRegion = new Rect(610, thePosY, 92, 60);
 			itsUiButtons[loop1 + 0] = Sprite.Create(itsBaseTexture, theRegion, thePivot, theUnit2, 0, theMeshType);
 
 			for (int loop2=1; loop2 < 6; loop2++)
@@ -61,8 +61,8 @@ public class GameSpriteProvider : MonoBehaviour
 		itsTryCount[0] = Sprite.Create(itsBaseTexture, new Rect(34, 482, 28, 28), thePivot, theUnit, 0, theMeshType);
 		itsTryCount[1] = Sprite.Create(itsBaseTexture, new Rect(66, 482, 28, 28), thePivot, theUnit, 0, theMeshType);
 
-		itsUiDotN = Sprite.Create(itsBaseTexture, new Rect(762 - 48, 466, 12, 12), thePivot, theUnit2, 0, theMeshType);
-		itsUiDotD = Sprite.Create(itsBaseTexture, new Rect(762 - 48, 418, 12, 12), thePivot, theUnit2, 0, theMeshType);
+		itsUiDotN = Sprite.Create(itsBaseTexture, new Rect(714, 466, 12, 12), thePivot, theUnit2, 0, theMeshType);
+		itsUiDotD = Sprite.Create(itsBaseTexture, new Rect(714, 418, 12, 12), thePivot, theUnit2, 0, theMeshType);
 
 		itsTimeOut = Sprite.Create(itsBaseTexture, new Rect(738, 466, 92, 44), thePivot, theUnit2, 0, theMeshType);
 
@@ -71,11 +71,11 @@ public class GameSpriteProvider : MonoBehaviour
 		itsRecordPrev  = Sprite.Create(itsBaseTexture, new Rect(978, 418, 44, 44), thePivot, theUnit2, 0, theMeshType);
 		itsRecordUp    = Sprite.Create(itsBaseTexture, new Rect( 98, 482, 28, 28), thePivot, theUnit2, 0, theMeshType);
 
-		itsBowl = Sprite.Create(itsBaseTexture, new Rect(2, 2, 0x13C, 0x13C), thePivot, theUnit, 0, theMeshType);
+		itsBowl = Sprite.Create(itsBaseTexture, new Rect(2, 2, 316, 316), thePivot, theUnit, 0, theMeshType);
 		itsBean = Sprite.Create(itsBaseTexture, new Rect(2, 482, 28, 28), thePivot, theUnit, 0, theMeshType);
-		itsFail = Sprite.Create(itsBaseTexture, new Rect(2, 322, 0x9C, 0x9C), thePivot, theUnit, 0, theMeshType);
+		itsFail = Sprite.Create(itsBaseTexture, new Rect(2, 322, 156, 156), thePivot, theUnit, 0, theMeshType);
 
-		itsTitle = Sprite.Create(itsBaseTexture, new Rect(162, 362, 0x9C, 76), thePivot, theUnit, 0, theMeshType);
+		itsTitle = Sprite.Create(itsBaseTexture, new Rect(162, 362, 156, 76), thePivot, theUnit, 0, theMeshType);
 	}
 
 	public static Sprite[] GetUiButtons() {return itsUiButtons;}
