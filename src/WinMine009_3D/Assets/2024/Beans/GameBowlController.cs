@@ -78,7 +78,7 @@ public class GameBowlController : MonoBehaviour
 			itsBean[id].ShowBean(false);
 		}
 		MakeBean( 0, -0.11547f,  -0.2f);
-		MakeBean( 1,  0.0000f * 2.0f, -0.2f);
+		MakeBean( 1,  0.0f,      -0.2f);
 		MakeBean( 2,  0.11547f,  -0.2f);
 		MakeBean( 3, -0.17321f,  -0.1f);
 		MakeBean( 4, -0.057735f, -0.1f);
@@ -86,7 +86,7 @@ public class GameBowlController : MonoBehaviour
 		MakeBean( 6,  0.17321f,  -0.1f);
 		MakeBean( 7, -0.23094f,   0.0f);
 		MakeBean( 8, -0.11547f,   0.0f);
-		MakeBean( 9,  0.0000f * 2.0f,  0.0f);
+		MakeBean( 9,  0.0f,       0.0f);
 		MakeBean(10,  0.11547f,   0.0f);
 		MakeBean(11,  0.23094f,   0.0f);
 		MakeBean(12, -0.17321f,   0.1f);
@@ -94,7 +94,7 @@ public class GameBowlController : MonoBehaviour
 		MakeBean(14,  0.057735f,  0.1f);
 		MakeBean(15,  0.17321f,   0.1f);
 		MakeBean(16, -0.11547f,   0.2f);
-		MakeBean(17,  0.0000f * 2.0f,  0.2f);
+		MakeBean(17,  0.0f,       0.2f);
 		MakeBean(18,  0.11547f,   0.2f);
 	}
 }
