@@ -58,6 +58,7 @@ namespace UnityEngine
   {
     public float r, g, b, a;
     public Color(float theR, float theG, float theB, float theA) { r = theR; g = theG; b = theB; a = theA; }
+    public static Color white => new Color(1f, 1f, 1f, 1f);
   }
 
   public static class Mathf

@@ -69,7 +69,7 @@ namespace UnityEngine.UI
   public class Image : Behaviour
   {
     public Sprite sprite;
-    public Color color = new Color(1, 1, 1, 1);
+    public Color color = Color.white;
   }
 
   public class Text : Behaviour

@@ -9,17 +9,17 @@ public class AlphaTextureUtil
 
         Texture2D texture = new Texture2D(width, height, TextureFormat.RGBA32, false);
 
-        Color color2 = new Color(1, 1, 1, 1);
+        Color whitePixel = Color.white;
 
         for (int y = 0; y < height; y++)
         {
             for (int x = 0; x < width; x++)
             {
-                Color color1 = theAlphaTexture.GetPixel(x, y);
+                Color alphaPixel = theAlphaTexture.GetPixel(x, y);
 
-                color2.a = 1f - color1.r;
+                whitePixel.a = 1f - alphaPixel.r;
 
-                texture.SetPixel(x, y, color2);
+                texture.SetPixel(x, y, whitePixel);
             }
         }
 
