@@ -3,7 +3,7 @@ using UnityEngine;
 
 public static class BitArreyUtil
 {
-    static readonly byte[] theBitTableP = new byte[]
+    static readonly byte[] itsBitTableP = new byte[]
     {
         0b00000001,
         0b00000010,
@@ -15,7 +15,7 @@ public static class BitArreyUtil
         0b10000000,
     };
 
-    static readonly byte[] theBitTableN = new byte[]
+    static readonly byte[] itsBitTableN = new byte[]
     {
         0b11111110,
         0b11111101,
@@ -36,11 +36,11 @@ public static class BitArreyUtil
         {
             if (theValue)
             {
-                theByteArrey[index] |= theBitTableP[sub];
+                theByteArrey[index] |= itsBitTableP[sub];
             }
             else
             {
-                theByteArrey[index] &= theBitTableN[sub];
+                theByteArrey[index] &= itsBitTableN[sub];
             }
         }
     }
@@ -54,7 +54,7 @@ public static class BitArreyUtil
 
         if (index < theByteArrey.Length)
         {
-            result = 0 < (theByteArrey[index] & theBitTableP[sub]);
+            result = 0 < (theByteArrey[index] & itsBitTableP[sub]);
         }
 
         return result;
