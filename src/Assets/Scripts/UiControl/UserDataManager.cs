@@ -36,7 +36,7 @@ public class UserDataManager : MonoBehaviour {
 		if( itsFolderPath != "" ) {
 			itsFilePath = Path.Combine(itsFolderPath, itsFileName);
 			itsFileAvailFlag = true;
-			if ((isMac == true && File.Exists(itsFilePath) == false) == true) {
+			if (isMac == true && File.Exists(itsFilePath) == false) {
 				string oldFilePath = Path.Combine(Path.Combine(myMyDocFolder, "fenrilix"), Path.Combine(itsFolderName, itsFileName));
 				if (File.Exists(oldFilePath) == true) {
 					try {
