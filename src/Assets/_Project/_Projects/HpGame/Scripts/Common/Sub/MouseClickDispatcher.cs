@@ -44,7 +44,7 @@ public class MouseClickDispatcher : MonoBehaviour
 
             if (itsUnitRect.Contains(itsCamera.ScreenToViewportPoint(mousePosition)))
             {
-                hit = Physics2D.Raycast((Vector2)itsCamera.ScreenToWorldPoint(Input.mousePosition), itsZeroVector);
+                hit = Physics2D.Raycast(itsCamera.ScreenToWorldPoint(Input.mousePosition), itsZeroVector);
 
                 if (hit.collider)
                 {
