@@ -7,7 +7,6 @@ public class HelpSpriteSetup : MonoBehaviour
     {
         Sprite[] buttonSprites = DialogSpriteProvider.GetButtons();
         Sprite[] tabLabels = DialogSpriteProvider.GetTabLabel();
-        Sprite[] frames = DialogSpriteProvider.GetFrame();
         Sprite tabLine = DialogSpriteProvider.GetTabLine();
 
         Transform helpPanel = transform.Find("HelpPanel");
